@@ -250,7 +250,7 @@ public class Store : MonoBehaviour {
 						o.transform.GetChild(4).gameObject.SetActive(true);
 
 				}
-			PistolsObjs[2].transform.GetChild(4).gameObject.SetActive(false);;
+			PistolsObjs[2].transform.GetChild(4).gameObject.SetActive(false);
 		}
 		else if(name == "_3")
 		{
@@ -327,7 +327,7 @@ public class Store : MonoBehaviour {
 		if(PlayerPrefs.GetInt("p_1")==1)
 		{
 			PistolsObjs[1].transform.GetChild(3).gameObject.SetActive(false);
-			PistolsObjs[1].transform.GetChild(4).gameObject.SetActive(true);;
+			PistolsObjs[1].transform.GetChild(4).gameObject.SetActive(true);
 		}
 		else
 		{
@@ -337,7 +337,7 @@ public class Store : MonoBehaviour {
 		if(PlayerPrefs.GetInt("p_2")==1)
 		{
 			PistolsObjs[2].transform.GetChild(3).gameObject.SetActive(false);
-			PistolsObjs[2].transform.GetChild(4).gameObject.SetActive(true);;
+			PistolsObjs[2].transform.GetChild(4).gameObject.SetActive(true);
 		}
 		else
 		{
@@ -347,7 +347,7 @@ public class Store : MonoBehaviour {
 		if(PlayerPrefs.GetInt("p_3")==1)
 		{
 			PistolsObjs[3].transform.GetChild(3).gameObject.SetActive(false);
-			PistolsObjs[3].transform.GetChild(4).gameObject.SetActive(true);;
+			PistolsObjs[3].transform.GetChild(4).gameObject.SetActive(true);
 		}
 		else
 		{
@@ -358,7 +358,7 @@ public class Store : MonoBehaviour {
 		if(PlayerPrefs.GetInt("r_0")==1)
 		{
 			RiflesObjs[0].transform.GetChild(3).gameObject.SetActive(false);
-			RiflesObjs[0].transform.GetChild(4).gameObject.SetActive(true);;
+			RiflesObjs[0].transform.GetChild(4).gameObject.SetActive(true);
 		}
 		else
 		{
@@ -369,7 +369,7 @@ public class Store : MonoBehaviour {
 		if(PlayerPrefs.GetInt("r_1")==1)
 		{
 			RiflesObjs[1].transform.GetChild(3).gameObject.SetActive(false);
-			RiflesObjs[1].transform.GetChild(4).gameObject.SetActive(true);;
+			RiflesObjs[1].transform.GetChild(4).gameObject.SetActive(true);
 		}
 		else
 		{
@@ -379,7 +379,7 @@ public class Store : MonoBehaviour {
 		if(PlayerPrefs.GetInt("r_2")==1)
 		{
 			RiflesObjs[2].transform.GetChild(3).gameObject.SetActive(false);
-			RiflesObjs[2].transform.GetChild(4).gameObject.SetActive(true);;
+			RiflesObjs[2].transform.GetChild(4).gameObject.SetActive(true);
 		}
 		else
 		{
@@ -389,7 +389,7 @@ public class Store : MonoBehaviour {
 		if(PlayerPrefs.GetInt("s_0")==1)
 		{
 			ShotGunObjs[0].transform.GetChild(3).gameObject.SetActive(false);
-			ShotGunObjs[0].transform.GetChild(4).gameObject.SetActive(true);;
+			ShotGunObjs[0].transform.GetChild(4).gameObject.SetActive(true);
 		}
 		else
 		{
